@@ -1,0 +1,7 @@
+namespace AlinkPanelInfoDriver.ALinkModel
+{
+    public class AlinkParameterMap
+    {
+        public string ParameterMap { get; set; }
+    }
+}

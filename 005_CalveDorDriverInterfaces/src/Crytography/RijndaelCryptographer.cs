@@ -1,0 +1,62 @@
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace CalveDor.DriverInterfaces.Crytography
+{
+    public class RijndaelCryptographer : ICryptographer
+    {
+        private readonly RijndaelManaged _cryptographer;
+
+        public RijndaelCryptographer(byte[] key, byte[] iv)
+        {
+            _cryptographer = new RijndaelManaged { IV = iv, Key = key };
+        }
+
+        public string Encrypt(string plainText)
+        {
+            return Encrypt(Encoding.Unicode.GetBytes(plainText));
+        }
+
+        public string Encrypt(byte[] plainData)
+        {
+            byte[] cipherData;
+
+            using (var ms = new MemoryStream())
+            {
+                using (var cs = new CryptoStream(ms, _cryptographer.CreateEncryptor(), CryptoStreamMode.Write))
+                    cs.Write(plainData, 0, plainData.Length);
+
+                cipherData = ms.ToArray();
+            }
+
+            var cipherText = System.Convert.ToBase64String(cipherData);
+            return cipherText;
+        }
+
+        public string Decrypt(string cipherText)
+        {
+            byte[] cypherData = System.Convert.FromBase64String(cipherText);
+            //because the array length is likely to be longer than the actual contents
+            byte[] decryptedData = new byte[cipherText.Length];
+            int length;
+            using (var ms = new MemoryStream(cypherData))
+            {
+                using (var cs = new CryptoStream(ms, _cryptographer.CreateDecryptor(), CryptoStreamMode.Read))
+                    length = cs.Read(decryptedData, 0, decryptedData.Length);
+            }
+
+            //now we need to convert the data back to string
+            var decryptedString = System.Text.Encoding.Unicode.GetString(decryptedData, 0, length);
+
+            return decryptedString;
+        }
+
+        public string Decrypt(byte[] cipherData)
+        {
+            var cipherText = System.Convert.ToBase64String(cipherData);
+
+            return Decrypt(cipherText);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace CalveDor.DriverInterfaces.Enumerations
+{
+    public enum EntityTypes
+    {
+        Area,
+        Door,
+        Output
+    }
+}

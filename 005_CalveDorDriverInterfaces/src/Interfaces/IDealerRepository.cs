@@ -1,0 +1,8 @@
+namespace CalveDor.DriverInterfaces.Interfaces
+{
+    public interface IDealerRepository
+    {
+        DealerData GetDealerInfo();
+        void SaveDealerInfo(DealerData dealer);
+    }
+}
