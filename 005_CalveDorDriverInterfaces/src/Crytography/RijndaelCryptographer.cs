@@ -39,11 +39,16 @@ namespace CalveDor.DriverInterfaces.Crytography
             byte[] cypherData = System.Convert.FromBase64String(cipherText);
             //because the array length is likely to be longer than the actual contents
             byte[] decryptedData = new byte[cipherText.Length];
-            int length;
+            int length = 0;
             using (var ms = new MemoryStream(cypherData))
             {
                 using (var cs = new CryptoStream(ms, _cryptographer.CreateDecryptor(), CryptoStreamMode.Read))
-                    length = cs.Read(decryptedData, 0, decryptedData.Length);
+                {
+                    // Read may return fewer bytes than asked, so read until the stream ends.
+                    int read;
+                    while ((read = cs.Read(decryptedData, length, decryptedData.Length - length)) > 0)
+                        length += read;
+                }
             }
 
             //now we need to convert the data back to string

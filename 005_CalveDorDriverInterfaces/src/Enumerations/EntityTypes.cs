@@ -2,8 +2,8 @@ namespace CalveDor.DriverInterfaces.Enumerations
 {
     public enum EntityTypes
     {
-        Area,
-        Door,
-        Output
+        ValidArea,
+        ValidDoor,
+        ValidOutput
     }
 }
