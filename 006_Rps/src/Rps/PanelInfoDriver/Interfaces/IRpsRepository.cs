@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using Rps.PanelInfoDriver.Model;
 using Rps.PanelInfoDriver.RpsModel;
+using RpsSummary = Rps.PanelInfoDriver.Model.PanelSummary;
+using ProductType = CalveDor.DriverInterfaces.Model.Product;
 
 namespace Rps.PanelInfoDriver.Interfaces
 {

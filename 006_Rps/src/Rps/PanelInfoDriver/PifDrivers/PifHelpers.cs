@@ -2,13 +2,13 @@ using System;
 
 namespace Rps.PanelInfoDriver.PifDrivers
 {
-    public class PifHelpers
+    public static class PifHelpers
     {
         /// <summary>
         /// Expands each byte into two uppercase hex digits, high nibble first; for example 0x12
         /// 0x3F becomes "123F".
         /// </summary>
-        public static string NibblesToHexChars(byte[] value)
+        public static string NibblesToHexChars(this byte[] value)
         {
             var result = string.Empty;
             foreach (var b in value)
