@@ -1,4 +1,5 @@
 using AlinkPanelInfoDriver.ALinkModel;
+using CalveDor.DriverInterfaces.Interfaces;
 using ServiceStack;
 using ServiceStack.Logging;
 using System.Collections.Generic;
@@ -204,6 +205,36 @@ namespace AlinkPanelInfoDriver
             return returnValue;
         }
        
+
+        /// <summary>
+        /// The dealer row; with none, a DealerData whose fields are all null.
+        /// </summary>
+        public DealerData GetDealer()
+        {
+            const string sql = @"
+                    select cName as Name, cPhoneNumber as PhoneNumber, cAddress as Address, cEmail as Email,
+                           cWebsite as Website, cContactName as ContactName, oLogo as LogoByteArray
+                      from tabDealer";
+            return _db.ExecuteSingle<DealerData>(sql);
+        }
+
+        public void SaveDealer(DealerData dealer)
+        {
+            _db.ExecuteNonQuery("delete from tabDealer", new List<DbParameter>());
+            const string sql = @"
+                    insert into tabDealer (cName, cPhoneNumber, cAddress, cEmail, cWebsite, cContactName, oLogo)
+                    values (@name, @phoneNumber, @address, @email, @website, @contactName, @logo)";
+            _db.ExecuteNonQuery(sql, new List<DbParameter>
+            {
+                new DbParameter("name", ParameterDirection.Input, (object)dealer.Name ?? System.DBNull.Value),
+                new DbParameter("phoneNumber", ParameterDirection.Input, (object)dealer.PhoneNumber ?? System.DBNull.Value),
+                new DbParameter("address", ParameterDirection.Input, (object)dealer.Address ?? System.DBNull.Value),
+                new DbParameter("email", ParameterDirection.Input, (object)dealer.Email ?? System.DBNull.Value),
+                new DbParameter("website", ParameterDirection.Input, (object)dealer.Website ?? System.DBNull.Value),
+                new DbParameter("contactName", ParameterDirection.Input, (object)dealer.ContactName ?? System.DBNull.Value),
+                new DbParameter("logo", ParameterDirection.Input, (object)dealer.LogoByteArray ?? System.DBNull.Value)
+            });
+        }
 
         private string GetPanelParametersSql(int panelId)
         {

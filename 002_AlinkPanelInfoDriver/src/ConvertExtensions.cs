@@ -12,6 +12,8 @@ namespace AlinkPanelInfoDriver
         {
             var to = from.ConvertTo<PanelSummary>();
             to.ProductId = (ProductIds) from.ProductId;
+            // The mapper gives an object-typed Id a new plain object, so the panel id is copied by hand.
+            to.Id = from.Id;
             return to;
         }
     }

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Data.OleDb;
+using Rps.PanelInfoDriver;
 
 namespace AlinkPanelInfoDriver
 {
@@ -173,6 +174,17 @@ namespace AlinkPanelInfoDriver
             reader.Close();
             Close();
             return returnedValue;
+        }
+
+        public int ExecuteNonQuery(string sql, List<DbParameter> parameters, DatabaseAlias databasealias = DatabaseAlias.ClientDatabase)
+        {
+            Log.Info("ExecuteNonQuery");
+
+            _currentdatabasealias = databasealias;
+            Open();
+            var affected = (int)ExecuteSql(sql, ExecuteType.ExecuteNonQuery, parameters);
+            Close();
+            return affected;
         }
 
         public List<T> ExecuteList<T>(string sql, DatabaseAlias databasealias = DatabaseAlias.ClientDatabase) where T: new()

@@ -1,6 +1,3 @@
-using Ixdalin.Core.Collections.ComponentModel.Model;
-using Ixdalin.Core.DataAccess;
-
 namespace AlinkPanelInfoDriver.ALinkModel
 {
     public class ALinkPanelInfo

@@ -1,7 +1,0 @@
-namespace AlinkPanelInfoDriver.ALinkModel
-{
-    public class AlinkParameterMap
-    {
-        public string ParameterMap { get; set; }
-    }
-}
