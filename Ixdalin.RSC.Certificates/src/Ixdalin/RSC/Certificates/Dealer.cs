@@ -1,0 +1,16 @@
+namespace Ixdalin.RSC.Certificates
+{
+    /// <summary>
+    /// The dealer shown by the app that opens a certificate.
+    /// </summary>
+    public class Dealer
+    {
+        public string Name { get; set; }
+        public string PhoneNumber { get; set; }
+        public string Address { get; set; }
+        public string Email { get; set; }
+        public string Website { get; set; }
+        public string ContactName { get; set; }
+        public byte[] LogoByteArray { get; set; }
+    }
+}
