@@ -1,7 +1,6 @@
 using System;
 using Ixdalin.CertMakerComponent.Api;
 using Ixdalin.CertMakerComponent.CustomControl.Help;
-using Ixdalin.CertMakerComponent.CustomControl.Properties;
 using Ixdalin.CertMakerComponent.CustomControl.ViewModel;
 using Ixdalin.CertMakerComponent.CustomControl.Views;
 using Ixdalin.Core.Enumerations;
@@ -26,7 +25,7 @@ namespace Ixdalin.CertMakerComponent.CustomControl
         }
 
         /// <summary>
-        /// helpCallbacks is accepted but not used by this constructor.
+        /// helpCallbacks answers F1 on the wizard pages.
         /// </summary>
         public WizardWindow(IBuilder builder, object panelId, string certificateType, Mode2ConnectionUsers mode2ConnectionUser, RapContextHelp helpCallbacks)
         {
@@ -38,6 +37,10 @@ namespace Ixdalin.CertMakerComponent.CustomControl
             {
                 // Resources are read from the assembly that defines RapConnectionsViewModel.
                 SimpleIoc.Default.Register<IResourceManager>(() => new IxdalinResourceManager("Ixdalin.CertMakerComponent.CustomControl.Properties.Resources", typeof(RapConnectionsViewModel).Assembly));
+            }
+            if (!SimpleIoc.Default.IsRegistered<IRapContextHelp>())
+            {
+                SimpleIoc.Default.Register<IRapContextHelp>(() => helpCallbacks);
             }
 
             // The view model is built only after InitializeComponent, so its bindings attach to a

@@ -3,13 +3,11 @@ namespace Ixdalin.CertMakerComponent.CustomControl
     using System;
     using System.IO;
     using Api;
-    using Api.Model;
     using Ixdalin.CertMakerComponent.CustomControl.Help;
     using Core.Enumerations;
     using GalaSoft.MvvmLight;
     using GalaSoft.MvvmLight.Ioc;
     using GalaSoft.MvvmLight.Messaging;
-    using Models;
     using Views;
 
     /// <summary>

@@ -21,4 +21,15 @@ namespace Ixdalin.CertMakerComponent.CustomControl.Support
 
         }
    }
+
+    public static class BoolArrayExtensions
+    {
+        /// <summary>
+        /// CountTrue in extension form: flags.CountTrue().
+        /// </summary>
+        public static int CountTrue(this bool[] args)
+        {
+            return SupportUtilities.CountTrue(args);
+        }
+    }
 }

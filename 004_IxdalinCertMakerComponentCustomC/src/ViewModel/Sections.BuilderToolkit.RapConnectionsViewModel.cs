@@ -239,7 +239,7 @@ namespace Ixdalin.CertMakerComponent.CustomControl.ViewModel {
         /// that changed.
         /// </summary>
         private void RefreshNavigationButtons() {
-            ValidationResult results = Validator.Validate(this);
+            ValidationResult results = Validator.Validate(new ValidationContext<object>(this));
             AllowNext = results.IsValid;
         }
     }

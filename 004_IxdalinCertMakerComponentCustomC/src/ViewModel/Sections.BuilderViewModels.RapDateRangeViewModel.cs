@@ -118,7 +118,7 @@ namespace Ixdalin.CertMakerComponent.CustomControl.ViewModel {
         /// Runs on every date change, so AllowNext and the notice are always updated together.
         /// </summary>
         internal void RefreshPage() {
-            var results = Validator.Validate(this);
+            var results = Validator.Validate(new ValidationContext<object>(this));
             AllowNext = results.IsValid;
 
             if (results.IsValid) {

@@ -68,7 +68,7 @@ namespace Ixdalin.CertMakerComponent.CustomControl.ViewModel {
         /// property changed.
         /// </summary>
         private void EligibleUsersListOnPropertyChanged(object sender, PropertyChangedEventArgs e) {
-            ValidationResult results = Validator.Validate(this);
+            ValidationResult results = Validator.Validate(new ValidationContext<object>(this));
             AllowNext = results.IsValid;
         }
 

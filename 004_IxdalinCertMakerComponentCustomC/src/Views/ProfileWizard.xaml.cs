@@ -16,6 +16,15 @@ namespace Ixdalin.CertMakerComponent.CustomControl.Views
         public ProfileWizard()
         {
             InitializeComponent();
+            // The view model reads the current page from the Wizard for F1 help.
+            DataContextChanged += (sender, e) =>
+            {
+                var viewModel = e.NewValue as ProfileWizardViewModel;
+                if (viewModel != null)
+                {
+                    viewModel.ProfileWizard = RapWizard;
+                }
+            };
         }
 
         /// <summary>

@@ -1,0 +1,13 @@
+namespace Ixdalin.CertMakerComponent.CustomControl.Views
+{
+    /// <summary>
+    /// Interaction logic for ProfileTypeSelectorView.xaml
+    /// </summary>
+    public partial class ProfileTypeSelectorView
+    {
+        public ProfileTypeSelectorView()
+        {
+            InitializeComponent();
+        }
+    }
+}

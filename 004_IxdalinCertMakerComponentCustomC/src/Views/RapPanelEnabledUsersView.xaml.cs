@@ -1,0 +1,13 @@
+namespace Ixdalin.CertMakerComponent.CustomControl.Views
+{
+    /// <summary>
+    /// Interaction logic for RapPanelEnabledUsersView.xaml
+    /// </summary>
+    public partial class RapPanelEnabledUsersView
+    {
+        public RapPanelEnabledUsersView()
+        {
+            InitializeComponent();
+        }
+    }
+}
