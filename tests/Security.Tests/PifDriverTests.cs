@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Rps.PanelInfoDriver.Interfaces;
 using Rps.PanelInfoDriver.PifDrivers;
+using Rps.PanelInfoDriver.RpsModel;
 using Xunit;
 
 namespace Security.Tests
@@ -65,18 +67,21 @@ namespace Security.Tests
             return image;
         }
 
+        private static void AssertTexts(List<RpsEntity> texts, int count, int index, string name)
+        {
+            Assert.Equal(count, texts.Count);
+            Assert.Equal(index + 1, texts[index].EntityId);
+            Assert.Equal(name, texts[index].EntityName);
+        }
+
         [Fact]
         public void Format2()
         {
             var driver = new PifFormat2Driver();
             var image = CheckCommon(driver, new Layout { Size = 114000, Passcodes = 4823, Users = 27708, UserSize = 20, UserCount = 1000, Names = 47983, Areas = 82, AreaSize = 147, AreaCount = 32 },
                 i => { Put(i, 103618 + 72 * 7, "Door 8"); Put(i, 107730 + 24 * 254, "Siren"); });
-            var doors = driver.GetDoorsText(image);
-            Assert.Equal(8, doors.Count);
-            Assert.Equal("Door 8", doors[7].EntityName);
-            var outputs = driver.GetOutputsText(image);
-            Assert.Equal(255, outputs.Count);
-            Assert.Equal("Siren", outputs[254].EntityName);
+            AssertTexts(driver.GetDoorsText(image), 8, 7, "Door 8");
+            AssertTexts(driver.GetOutputsText(image), 255, 254, "Siren");
             Assert.Equal(string.Empty, driver.GetPointText(9999, image));
         }
 
@@ -88,8 +93,7 @@ namespace Security.Tests
                 i => { Put(i, 103187, "Bell"); Put(i, 103187 + 64 * 126, "Relay 127"); });
             Assert.Empty(driver.GetDoorsText(image));
             var outputs = driver.GetOutputsText(image);
-            Assert.Equal(255, outputs.Count);
-            Assert.Equal("Relay 127", outputs[126].EntityName);
+            AssertTexts(outputs, 255, 126, "Relay 127");
             Assert.Null(outputs[127].EntityName);
             Assert.Equal(253, outputs[252].EntityId);
             Assert.Equal("Bell", outputs[252].EntityName);
@@ -103,8 +107,7 @@ namespace Security.Tests
                 i => { Put(i, 103187, "Bell"); Put(i, 103187 + 64 * 127, "Relay 128"); });
             Assert.Empty(driver.GetDoorsText(image));
             var outputs = driver.GetOutputsText(image);
-            Assert.Equal(131, outputs.Count);
-            Assert.Equal("Relay 128", outputs[127].EntityName);
+            AssertTexts(outputs, 131, 127, "Relay 128");
             Assert.Equal(253, outputs[128].EntityId);
             Assert.Equal("Bell", outputs[128].EntityName);
         }
@@ -115,12 +118,8 @@ namespace Security.Tests
             var driver = new PifFormat5Driver();
             var image = CheckCommon(driver, new Layout { Size = 856000, Passcodes = 29695, Users = 101732, UserSize = 44, UserCount = 2001, Names = 324220, Areas = 86, AreaSize = 460, AreaCount = 32, Points = 37982, PointSize = 88, PointCount = 600, RemoteFlag = true },
                 i => { Put(i, 853584 + 64 * 31, "Door 32"); Put(i, 715312 + 64 * 599, "Relay 600"); });
-            var doors = driver.GetDoorsText(image);
-            Assert.Equal(32, doors.Count);
-            Assert.Equal("Door 32", doors[31].EntityName);
-            var outputs = driver.GetOutputsText(image);
-            Assert.Equal(600, outputs.Count);
-            Assert.Equal("Relay 600", outputs[599].EntityName);
+            AssertTexts(driver.GetDoorsText(image), 32, 31, "Door 32");
+            AssertTexts(driver.GetOutputsText(image), 600, 599, "Relay 600");
         }
 
         [Fact]
@@ -130,9 +129,7 @@ namespace Security.Tests
             var image = CheckCommon(driver, new Layout { Size = 77000, Passcodes = 3015, Users = 25872, UserSize = 44, UserCount = 251, Names = 37340, Areas = 86, AreaSize = 460, AreaCount = 4, Points = 9370, PointSize = 88, PointCount = 80, RemoteFlag = true },
                 i => Put(i, 71656 + 64 * 79, "Relay 80"));
             Assert.Empty(driver.GetDoorsText(image));
-            var outputs = driver.GetOutputsText(image);
-            Assert.Equal(80, outputs.Count);
-            Assert.Equal("Relay 80", outputs[79].EntityName);
+            AssertTexts(driver.GetOutputsText(image), 80, 79, "Relay 80");
         }
 
         [Fact]
@@ -141,12 +138,8 @@ namespace Security.Tests
             var driver = new PifFormat7Driver();
             var image = CheckCommon(driver, new Layout { Size = 127000, Passcodes = 3015, Users = 25872, UserSize = 44, UserCount = 251, Names = 37340, Areas = 86, AreaSize = 460, AreaCount = 6, Points = 9370, PointSize = 88, PointCount = 96, RemoteFlag = true },
                 i => { Put(i, 126160 + 64 * 3, "Door 4"); Put(i, 71656 + 64 * 95, "Relay 96"); });
-            var doors = driver.GetDoorsText(image);
-            Assert.Equal(4, doors.Count);
-            Assert.Equal("Door 4", doors[3].EntityName);
-            var outputs = driver.GetOutputsText(image);
-            Assert.Equal(96, outputs.Count);
-            Assert.Equal("Relay 96", outputs[95].EntityName);
+            AssertTexts(driver.GetDoorsText(image), 4, 3, "Door 4");
+            AssertTexts(driver.GetOutputsText(image), 96, 95, "Relay 96");
         }
 
         [Fact]
