@@ -91,7 +91,7 @@ namespace Rps.PanelInfoDriver
             {
                 PanelId = panelId,
                 Mode2ConnectionUser = connectionUser,
-                ConnectionPasscode = GetConnectionPasscode(panelId, connectionUser),
+                ConnectionPasscode = GetConnectionPasscode(GetPanelInfo(panelId), connectionUser),
                 IpAddress = summary.IpAddress,
                 Port = ToPort(summary.Port),
                 TimeoutSeconds = summary.Timeout
@@ -105,7 +105,7 @@ namespace Rps.PanelInfoDriver
             {
                 PanelId = panelId,
                 Mode2ConnectionUser = connectionUser,
-                ConnectionPasscode = GetConnectionPasscode(panelId, connectionUser),
+                ConnectionPasscode = GetConnectionPasscode(GetPanelInfo(panelId), connectionUser),
                 IpAddress = cellular == null ? null : cellular.IpAddress,
                 Port = cellular == null ? 0 : cellular.Port
             });
@@ -119,7 +119,7 @@ namespace Rps.PanelInfoDriver
             {
                 PanelId = panelId,
                 Mode2ConnectionUser = connectionUser,
-                ConnectionPasscode = GetConnectionPasscode(panelId, connectionUser),
+                ConnectionPasscode = GetConnectionPasscode(info, connectionUser),
                 PanelCloudId = info.CloudId,
                 PanelCloudToken = info.CloudToken,
                 CloudUriOverride = webServices == null ? null : webServices.CloudUri
@@ -180,9 +180,8 @@ namespace Rps.PanelInfoDriver
         /// Full control and custom users connect with the application passcode, view-only users
         /// with the automation passcode.
         /// </summary>
-        private string GetConnectionPasscode(object panelId, Mode2ConnectionUsers connectionUser)
+        private string GetConnectionPasscode(PanelInfo info, Mode2ConnectionUsers connectionUser)
         {
-            var info = GetPanelInfo(panelId);
             var pif = Pif(info);
             return connectionUser == Mode2ConnectionUsers.Viewonly
                 ? pif.GetAutomationPasscode(info.PifData)
