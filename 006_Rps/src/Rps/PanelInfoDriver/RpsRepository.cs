@@ -116,12 +116,13 @@ namespace Rps.PanelInfoDriver
 
             var panelTypes = Query<PanelTypes>("SELECT PanelTypeId, ProductId, Name, Description FROM PanelTypes")
                 .ToDictionary(t => t.PanelTypeId);
+            var cellular = Query<ProxyConnectionData>(
+                "SELECT PanelCellularId, PanelGuid, IpAddress, Port FROM ProxyConnectionData ORDER BY PanelCellularId")
+                .ToLookup(c => c.PanelGuid);
             foreach (var panel in panels)
             {
                 panel.PanelType = panelTypes[panel.PanelTypeId];
-                panel.PanelConnectionDataList = Query<ProxyConnectionData>(
-                    "SELECT PanelCellularId, PanelGuid, IpAddress, Port FROM ProxyConnectionData WHERE PanelGuid = @guid ORDER BY PanelCellularId",
-                    "@guid", panel.Guid);
+                panel.PanelConnectionDataList = cellular[panel.Guid].ToList();
             }
             return panels.Cast<PanelSummary>().ToList();
         }
