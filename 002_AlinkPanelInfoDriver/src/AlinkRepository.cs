@@ -226,13 +226,13 @@ namespace AlinkPanelInfoDriver
                     values (@name, @phoneNumber, @address, @email, @website, @contactName, @logo)";
             _db.ExecuteNonQuery(sql, new List<DbParameter>
             {
-                new DbParameter("name", ParameterDirection.Input, (object)dealer.Name ?? System.DBNull.Value),
-                new DbParameter("phoneNumber", ParameterDirection.Input, (object)dealer.PhoneNumber ?? System.DBNull.Value),
-                new DbParameter("address", ParameterDirection.Input, (object)dealer.Address ?? System.DBNull.Value),
-                new DbParameter("email", ParameterDirection.Input, (object)dealer.Email ?? System.DBNull.Value),
-                new DbParameter("website", ParameterDirection.Input, (object)dealer.Website ?? System.DBNull.Value),
-                new DbParameter("contactName", ParameterDirection.Input, (object)dealer.ContactName ?? System.DBNull.Value),
-                new DbParameter("logo", ParameterDirection.Input, (object)dealer.LogoByteArray ?? System.DBNull.Value)
+                new DbParameter("name", ParameterDirection.Input, dealer.Name),
+                new DbParameter("phoneNumber", ParameterDirection.Input, dealer.PhoneNumber),
+                new DbParameter("address", ParameterDirection.Input, dealer.Address),
+                new DbParameter("email", ParameterDirection.Input, dealer.Email),
+                new DbParameter("website", ParameterDirection.Input, dealer.Website),
+                new DbParameter("contactName", ParameterDirection.Input, dealer.ContactName),
+                new DbParameter("logo", ParameterDirection.Input, dealer.LogoByteArray)
             });
         }
 

@@ -112,7 +112,8 @@ namespace AlinkPanelInfoDriver
                         {
                             ParameterName = "@"+parameter.Name,
                             Direction = parameter.Direction,
-                            Value = parameter.Value,
+                            // A provider takes DBNull, not null, for a missing value.
+                            Value = parameter.Value ?? DBNull.Value,
                             
                         };
                         _command.Parameters.Add(dbParameter);

@@ -165,7 +165,7 @@ namespace System.Data.OleDb
             command.CommandText = sql;
             foreach (var parameter in Parameters.Items)
             {
-                command.Parameters.AddWithValue(parameter.ParameterName, parameter.Value ?? DBNull.Value);
+                command.Parameters.AddWithValue(parameter.ParameterName, parameter.Value);
             }
             return command;
         }
