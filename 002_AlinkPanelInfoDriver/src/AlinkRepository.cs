@@ -169,8 +169,8 @@ namespace AlinkPanelInfoDriver
                 Log.Info("ValidateAsCertmaker tmpuser.cUserName:{0}".Fmt(tmpuser.cUserName));
                 if (string.IsNullOrEmpty(tmpuser.cUserName))
                 {
-                    // If current name is "ADMIN" without password Default Level=ADMIN
-                    returnValue = password == "ADMIN";
+                    // Without an ADMIN record there is no password to check, so no one is let in.
+                    returnValue = false;
                 }
                 else
                 {

@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Data.OleDb;
 using Rps.PanelInfoDriver;
 
@@ -79,7 +80,8 @@ namespace AlinkPanelInfoDriver
         {
             var parameterList = parameters.ToList();
 
-            Log.Info("ExecuteSql(sql:{0}, executeType:{1})".Fmt(sql, executeType));
+            // The cross-file prefix carries the database password, which is kept out of the log.
+            Log.Info("ExecuteSql(sql:{0}, executeType:{1})".Fmt(Regex.Replace(sql, @"pwd=[^\]]*", "pwd=****"), executeType));
             if (Log.IsDebugEnabled && parameterList.Count > 0)
             {
                 var debugParameters = new StringBuilder("parameters: ");
@@ -154,27 +156,34 @@ namespace AlinkPanelInfoDriver
 
             _currentdatabasealias = databasealias;
             Open();
-            var reader = (IDataReader)ExecuteSql(sql, ExecuteType.ExecuteReader, parameters);
-
-            var returnedValue = new T();
-
-            if (reader.Read())
+            IDataReader reader = null;
+            try
             {
-                for (var i = 0; i < reader.FieldCount; i++)
+                reader = (IDataReader)ExecuteSql(sql, ExecuteType.ExecuteReader, parameters);
+
+                var returnedValue = new T();
+
+                if (reader.Read())
                 {
-                    if (reader.GetValue(i) != DBNull.Value)
+                    for (var i = 0; i < reader.FieldCount; i++)
                     {
-                        var prop = typeof(T).GetProperty(reader.GetName(i));
-                        if (prop != null)
+                        if (reader.GetValue(i) != DBNull.Value)
                         {
-                            prop.SetValue(returnedValue, reader.GetValue(i), null);
+                            var prop = typeof(T).GetProperty(reader.GetName(i));
+                            if (prop != null)
+                            {
+                                prop.SetValue(returnedValue, reader.GetValue(i), null);
+                            }
                         }
                     }
                 }
+                return returnedValue;
             }
-            reader.Close();
-            Close();
-            return returnedValue;
+            finally
+            {
+                reader?.Close();
+                Close();
+            }
         }
 
         public int ExecuteNonQuery(string sql, List<DbParameter> parameters, DatabaseAlias databasealias = DatabaseAlias.ClientDatabase)
@@ -183,9 +192,14 @@ namespace AlinkPanelInfoDriver
 
             _currentdatabasealias = databasealias;
             Open();
-            var affected = (int)ExecuteSql(sql, ExecuteType.ExecuteNonQuery, parameters);
-            Close();
-            return affected;
+            try
+            {
+                return (int)ExecuteSql(sql, ExecuteType.ExecuteNonQuery, parameters);
+            }
+            finally
+            {
+                Close();
+            }
         }
 
         public List<T> ExecuteList<T>(string sql, DatabaseAlias databasealias = DatabaseAlias.ClientDatabase) where T: new()
@@ -200,28 +214,35 @@ namespace AlinkPanelInfoDriver
 
             _currentdatabasealias = databasealias;
             Open();
-            var reader = (IDataReader)ExecuteSql(sql, ExecuteType.ExecuteReader, parameters);
-            Log.Info("Obtained reader");
-            while (reader.Read())
+            IDataReader reader = null;
+            try
             {
-                var item = new T();
-                for (var i = 0; i < reader.FieldCount; i++)
+                reader = (IDataReader)ExecuteSql(sql, ExecuteType.ExecuteReader, parameters);
+                Log.Info("Obtained reader");
+                while (reader.Read())
                 {
-                    if (reader.GetValue(i) != DBNull.Value)
+                    var item = new T();
+                    for (var i = 0; i < reader.FieldCount; i++)
                     {
-                        var prop = typeof(T).GetProperty(reader.GetName(i));
-                        if (prop != null)
+                        if (reader.GetValue(i) != DBNull.Value)
                         {
-                            prop.SetValue(item, reader.GetValue(i), null);
+                            var prop = typeof(T).GetProperty(reader.GetName(i));
+                            if (prop != null)
+                            {
+                                prop.SetValue(item, reader.GetValue(i), null);
+                            }
                         }
                     }
+                    returnList.Add(item);
                 }
-                returnList.Add(item);
+                Log.Info("Read {0} rows".Fmt(returnList.Count));
             }
-            Log.Info("Read {0} rows".Fmt(returnList.Count));
-            reader.Close();
-            reader.Dispose();
-            Close();
+            finally
+            {
+                reader?.Close();
+                reader?.Dispose();
+                Close();
+            }
             return returnList;
         }
     }

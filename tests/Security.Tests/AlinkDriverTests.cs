@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using AlinkPanelInfoDriver;
 using CalveDor.DriverInterfaces.Exceptions;
@@ -29,7 +31,13 @@ namespace Security.Tests
         [Fact]
         public void SummariesOfServedPanelsInService()
         {
+            var log = new StringWriter();
+            var listener = new TextWriterTraceListener(log);
+            Trace.Listeners.Add(listener);
             var summaries = _driver.GetPanelSummariesForRemoteSecurityControl().OrderBy(s => s.PanelName).ToList();
+            Trace.Listeners.Remove(listener);
+            Assert.Contains("pwd=****", log.ToString());
+            Assert.DoesNotContain("secret", log.ToString());
 
             Assert.Equal(new[] { "Bakery AMaxE32 AMAX 2100", "Florist AMaxE32 AMAX 3000 BE", "Garage AmaxE16 AMAX 4000" },
                 summaries.Select(s => s.PanelName + " " + s.ProductId + " " + s.ProductName));
@@ -76,7 +84,7 @@ namespace Security.Tests
             Assert.False(_driver.ValidateAsCertMaker("bob", "pw2"));
 
             _database.Execute("ClientData.mdb", "DELETE FROM dicUser WHERE cUserName = 'ADMIN'");
-            Assert.True(_driver.ValidateAsCertMaker("ADMIN", "ADMIN"));
+            Assert.False(_driver.ValidateAsCertMaker("ADMIN", "ADMIN"));
             Assert.False(_driver.ValidateAsCertMaker("ADMIN", "adminpw"));
         }
 
