@@ -13,6 +13,8 @@ namespace Security.Tests
             var text = string.Concat(Enumerable.Range(0, 700).Select(i => i.ToString()));
 
             Assert.Equal(text, cryptographer.Decrypt(cryptographer.Encrypt(text)));
+            // Each message has its own IV: the same text never gives the same cipher text.
+            Assert.NotEqual(cryptographer.Encrypt(text), cryptographer.Encrypt(text));
         }
     }
 }

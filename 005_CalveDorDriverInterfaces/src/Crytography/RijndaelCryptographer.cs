@@ -10,6 +10,7 @@ namespace CalveDor.DriverInterfaces.Crytography
 
         public RijndaelCryptographer(byte[] key, byte[] iv)
         {
+            // iv is only the provider's default: Encrypt gives each message an IV of its own.
             _cryptographer = new RijndaelManaged { IV = iv, Key = key };
         }
 
@@ -21,10 +22,15 @@ namespace CalveDor.DriverInterfaces.Crytography
         public string Encrypt(byte[] plainData)
         {
             byte[] cipherData;
+            // Each message gets a fresh IV, written ahead of the cipher text for Decrypt to read.
+            var iv = new byte[_cryptographer.BlockSize / 8];
+            using (var random = RandomNumberGenerator.Create())
+                random.GetBytes(iv);
 
             using (var ms = new MemoryStream())
             {
-                using (var cs = new CryptoStream(ms, _cryptographer.CreateEncryptor(), CryptoStreamMode.Write))
+                ms.Write(iv, 0, iv.Length);
+                using (var cs = new CryptoStream(ms, _cryptographer.CreateEncryptor(_cryptographer.Key, iv), CryptoStreamMode.Write))
                     cs.Write(plainData, 0, plainData.Length);
 
                 cipherData = ms.ToArray();
@@ -40,9 +46,11 @@ namespace CalveDor.DriverInterfaces.Crytography
             //because the array length is likely to be longer than the actual contents
             byte[] decryptedData = new byte[cipherText.Length];
             int length = 0;
-            using (var ms = new MemoryStream(cypherData))
+            var iv = new byte[_cryptographer.BlockSize / 8];
+            System.Array.Copy(cypherData, iv, iv.Length);
+            using (var ms = new MemoryStream(cypherData, iv.Length, cypherData.Length - iv.Length))
             {
-                using (var cs = new CryptoStream(ms, _cryptographer.CreateDecryptor(), CryptoStreamMode.Read))
+                using (var cs = new CryptoStream(ms, _cryptographer.CreateDecryptor(_cryptographer.Key, iv), CryptoStreamMode.Read))
                 {
                     // Read may return fewer bytes than asked, so read until the stream ends.
                     int read;
