@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Ixdalin.CertMakerComponent.Api;
+using Ixdalin.CertMakerComponent.Api.AutoMapper;
 using Ixdalin.CertMakerComponent.CustomControl.Model;
 using Ixdalin.CertMakerComponent.CustomControl.Support;
 using Xunit;
@@ -53,6 +54,12 @@ namespace Security.CustomControl.Tests
             var notAFolder = Path.Combine(folder, "Alice_Shop_Network.brmcrt");
             var ex = Assert.Throws<PersistCertificateException>(() => new CertificateFilePersister(notAFolder).SaveCertificate(new byte[1], "x"));
             Assert.NotNull(ex.InnerException);
+        }
+
+        [Fact]
+        public void DealerWithoutLogoConvertsForSaving()
+        {
+            Assert.Null(new DealerInfo { Name = "Acme", PhoneNumber = "555-0100" }.ToDto().LogoByteArray);
         }
 
         private static string Span(DateTime from, DateTime to, bool inclusive)

@@ -183,5 +183,11 @@ namespace Security.Tests
             var logo = _alink.GetDefaultDealerLogo();
             Assert.Equal(new Size(120, 60), logo.Size);
         }
+
+        [Fact]
+        public void ProfileTypesHaveValuesOfTheirOwn()
+        {
+            global::Enumerations.Enumeration.AssertEnumerationsAreValid(typeof(ProfileType).Assembly);
+        }
     }
 }

@@ -114,12 +114,8 @@ namespace Ixdalin.CertMakerComponent.Api.AutoMapper
             // A null or empty array leaves Logo null instead of failing when decoded.
             if (from.LogoByteArray != null && from.LogoByteArray.Length > 0)
             {
-                // The stream is disposed after decoding, which GDI+ can need to keep open for some
-                // formats.
-                using (var memoryStream = new MemoryStream(from.LogoByteArray))
-                {
-                    result.Logo = new Bitmap(memoryStream);
-                }
+                // GDI+ reads the stream for as long as the bitmap lives, so it is left open.
+                result.Logo = new Bitmap(new MemoryStream(from.LogoByteArray));
             }
 
             return result;
@@ -130,8 +126,8 @@ namespace Ixdalin.CertMakerComponent.Api.AutoMapper
             var result = AutoMappingUtils.ConvertTo<CalveDorDotNet.Interfaces.DealerData>(from);
 
             var imageConverter = new ImageConverter();
-            // With a null Logo the converter gives null rather than a byte array.
-            result.LogoByteArray = (byte[])imageConverter.ConvertTo(from.Logo, typeof(byte[]));
+            // The converter refuses a null Logo, so no logo stays null.
+            result.LogoByteArray = from.Logo == null ? null : (byte[])imageConverter.ConvertTo(from.Logo, typeof(byte[]));
 
             return result;
         }
@@ -146,6 +142,9 @@ namespace Ixdalin.CertMakerComponent.Api.AutoMapper
                 case ProductIds.AmaxE16:
                 case ProductIds.AMaxE32:
                 case ProductIds.B426:
+                case ProductIds.Amax3000:
+                case ProductIds.Amax4000:
+                case ProductIds.Control4104:
                     panelSummary.SupportsWyless = false;
                     break;
             }

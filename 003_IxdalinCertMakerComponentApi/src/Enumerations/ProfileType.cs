@@ -38,8 +38,7 @@ namespace Ixdalin.CertMakerComponent.Api.Enumerations
         }
 
         /// <summary>
-        /// Value and name go to the Enumeration base; both profiles pass value 1, so lookups or
-        /// comparisons by value cannot tell them apart.
+        /// Value and name go to the Enumeration base; each profile has a value of its own.
         /// </summary>
         protected ProfileType(int value, string name) : base(value, name)
         {
@@ -118,7 +117,7 @@ namespace Ixdalin.CertMakerComponent.Api.Enumerations
         private class GenericSdkProfileType : ProfileType
         {
             public GenericSdkProfileType()
-                : base(1, "GenericSDK")
+                : base(2, "GenericSDK")
             {
             }
 
