@@ -40,7 +40,7 @@ namespace Security.CustomControl.Tests
         [Fact]
         public void CertificateFilePersisterArchivesEarlierFiles()
         {
-            var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Ixdalin Security", "Certificates");
+            var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Other Certificates");
             if (Directory.Exists(folder)) Directory.Delete(folder, true);
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, "Old_Shop_Network.brmcrt"), "old");

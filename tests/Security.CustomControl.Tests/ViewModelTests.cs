@@ -31,6 +31,13 @@ namespace Security.CustomControl.Tests
             Assert.Equal(2, page.PotentialUsersList.SelectionCount);
         }
 
+        [Fact]
+        public void PanelEnabledUsersPageOffersItsUsers()
+        {
+            var page = new RapPanelEnabledUsersViewModel(new List<User> { new User { UserIndex = 1, UserName = "Alice" } }, new List<object>());
+            Assert.Equal("Alice", page.PotentialUsersList.Single().Item.UserName);
+        }
+
         private static ConnectionSupport Support(bool supported, bool ready, params ErrorCodes[] missing)
         {
             return new ConnectionSupport { IsSupportedByPanel = supported, HasRequiredInfomation = ready, MissingInformation = missing.ToList() };

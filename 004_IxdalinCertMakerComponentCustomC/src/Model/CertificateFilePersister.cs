@@ -49,7 +49,7 @@ namespace Ixdalin.CertMakerComponent.CustomControl.Model
               
                 // If this write fails, the earlier certificates have already been moved to
                 // archives.
-                File.WriteAllBytes(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Ixdalin Security\\Certificates", string.Format("{0}.{1}", name, "brmcrt")), certBytes);
+                File.WriteAllBytes(Path.Combine(keyFolder, string.Format("{0}.{1}", name, "brmcrt")), certBytes);
             }
             catch (Exception e)
             {

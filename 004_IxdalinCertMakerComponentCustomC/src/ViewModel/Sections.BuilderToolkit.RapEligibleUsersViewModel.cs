@@ -32,6 +32,7 @@ namespace Ixdalin.CertMakerComponent.CustomControl.ViewModel {
 
             // Copies the passed list, so later changes to that list do not show up here.
             PanelEnabledUserList = new ObservableCollection<User>(panelEnabledUsers);
+            _eligibleUsersSelectedList = new SelectionList<User>(panelEnabledUsers);
         }
 
         public ObservableCollection<User> PanelEnabledUserList { get; set; }

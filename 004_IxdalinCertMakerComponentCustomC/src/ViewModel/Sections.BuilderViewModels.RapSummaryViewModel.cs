@@ -56,9 +56,9 @@ namespace Ixdalin.CertMakerComponent.CustomControl.ViewModel {
 
         private void CreateEmail() {
             var message = new StringBuilder();
-            // The body goes into a mailto URI, so "%0A" is used as the encoded line break.
-            // AppendLine still adds its own newline as well.
-            message.AppendLine("This profile has been created especially for%0A%0A");
+            // The body goes into a mailto URI, so "%0A" is used as the encoded line break and the
+            // panel's names are escaped.
+            message.Append("This profile has been created especially for%0A%0A");
             // CertificateSummaryInfo must be set before this command runs. Two or more users give
             // "Multiple", exactly one gives that user's name, and zero users writes no user line.
             // Joining a one-element array just returns that element.
@@ -66,15 +66,15 @@ namespace Ixdalin.CertMakerComponent.CustomControl.ViewModel {
                 message.AppendFormat("User Name: {0}%0A", String.Join(", ", new[] { "Multiple" }));
             }
             else if (_certificateSummaryInfo.CertificateParameters.AuthorizedPanelUsers.Count == 1) {
-                message.AppendFormat("User Name: {0}%0A", String.Join(", ", new[] { _certificateSummaryInfo.CertificateParameters.AuthorizedPanelUsers.First().UserName }));
+                message.AppendFormat("User Name: {0}%0A", String.Join(", ", new[] { Uri.EscapeDataString(_certificateSummaryInfo.CertificateParameters.AuthorizedPanelUsers.First().UserName ?? string.Empty) }));
             }
-            message.AppendFormat("Account: {0}%0A%0A", _certificateSummaryInfo.PanelAccountName);
-            message.AppendLine(@"To use this profile, open the attachment on a supported smartphone or tablet after you install Remote Security Control ");
-            message.AppendLine(@"from the appropriate app store (iTunes, Google Play).%0A%0A");
-            message.AppendLine(@"To transfer the profile from this email to the Remote Security Control application,.%0A");
-            message.AppendLine(@"1. Scroll down to the bottom of this email to locate an attachment with a name that starts with your User Name.%0A");
-            message.AppendLine(@"2. Touch the attachment to reveal available options.%0A");
-            message.AppendLine(@"3. Touch the “Open in RS Control” button to automatically transfer the profile to the Remote Security Control application.%0A");
+            message.AppendFormat("Account: {0}%0A%0A", Uri.EscapeDataString(_certificateSummaryInfo.PanelAccountName ?? string.Empty));
+            message.Append(@"To use this profile, open the attachment on a supported smartphone or tablet after you install Remote Security Control ");
+            message.Append(@"from the appropriate app store (iTunes, Google Play).%0A%0A");
+            message.Append(@"To transfer the profile from this email to the Remote Security Control application,.%0A");
+            message.Append(@"1. Scroll down to the bottom of this email to locate an attachment with a name that starts with your User Name.%0A");
+            message.Append(@"2. Touch the attachment to reveal available options.%0A");
+            message.Append(@"3. Touch the “Open in RS Control” button to automatically transfer the profile to the Remote Security Control application.%0A");
             
             // The mailto URI is started through the shell, which hands it to the default mail
             // handler.
