@@ -90,11 +90,11 @@ namespace Security.Tests
         {
             var driver = new PifFormat3Driver();
             var image = CheckCommon(driver, new Layout { Size = 112000, Passcodes = 4823, Users = 27708, UserSize = 20, UserCount = 1000, Names = 47983, Areas = 82, AreaSize = 147, AreaCount = 32, Points = 7542, PointSize = 75, PointCount = 248 },
-                i => { Put(i, 103187, "Bell"); Put(i, 103187 + 64 * 126, "Relay 127"); });
+                i => { Put(i, 103187, "Bell"); Put(i, 103187 + 64 * 127, "Relay 128"); });
             Assert.Empty(driver.GetDoorsText(image));
             var outputs = driver.GetOutputsText(image);
-            AssertTexts(outputs, 255, 126, "Relay 127");
-            Assert.Null(outputs[127].EntityName);
+            AssertTexts(outputs, 255, 127, "Relay 128");
+            Assert.Null(outputs[128].EntityName);
             Assert.Equal(253, outputs[252].EntityId);
             Assert.Equal("Bell", outputs[252].EntityName);
         }

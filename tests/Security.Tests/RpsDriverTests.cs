@@ -52,6 +52,9 @@ namespace Security.Tests
             Assert.Equal("Warehouse", _driver.GetPanelSummary("P3").PanelName);
             Assert.Throws<NotFoundException>(() => _driver.GetPanelSummary("P2"));
             Assert.Throws<NotFoundException>(() => _driver.GetPanelSummary("nope"));
+
+            var added = new Rps.PanelInfoDriver.Model.PanelSummary { IpAddress = "127.0.0.1", Port = "7700" };
+            Assert.Equal("127.0.0.1,7700,", added.TempPassCode);
         }
 
         [Fact]

@@ -11,7 +11,7 @@ namespace Rps.PanelInfoDriver.Model
     {
 		#region private data
 		private IList<ProxyConnectionData> _panelConnectionDataList;
-		private string _tempPassCode = string.Empty;
+		private string _tempPassCode = ",,";
 		#endregion
 
 		public PanelSummary()
@@ -126,8 +126,7 @@ namespace Rps.PanelInfoDriver.Model
 			
             set
             {
-				// Relies on TempPassCode already having three fields; with the empty initial
-				// value, Split yields one element and indexing temp[1] throws.
+				// TempPassCode always holds three fields, empty ones included.
 				var temp = TempPassCode.Split(',');
 
                 TempPassCode = string.Format("{0},{1},{2}", value, temp[1], temp[2]);

@@ -106,22 +106,22 @@ namespace Rps.PanelInfoDriver.PifDrivers
 		public List<RpsEntity> GetOutputsText(byte[] dat)
 		{
 			// A fixed 255-slot array, so the returned list's index + 1 equals the output number
-			// for 1-127 and 253-255.
+			// for 1-128 and 253-255.
 			var outputText = new RpsEntity[255];
 			var outputsOffset = 103187;
 			var outputTextSize = 32;
 			var outputSize = 64;
-			// Only 127 outputs are read here (ids 1-127), 64 bytes apart from 103187.
-			for (int i = 0; i < 127; i++) // for rps, reference devices by their zero based index (to a device type)
+			// Outputs 1-128 are 64 bytes apart from 103187.
+			for (int i = 0; i < 128; i++) // for rps, reference devices by their zero based index (to a device type)
 			{
 				var outputNameBuffer = dat.Skip(outputsOffset + (i * outputSize)).Take(outputTextSize).ToArray();
 				var outputName = new ASCIIEncoding().GetString(outputNameBuffer);
 				outputText[i] = new RpsEntity { EntityId = (i + 1), EntityName = outputName.Replace('\0', ' ').Trim() };
 			}
 
-			// Slots 127-254 get empty entities with default fields. This must run before the
+			// Slots 128-254 get empty entities with default fields. This must run before the
 			// special slots below are set, or it would overwrite them.
-			for (int i = 127; i < 255; i++)
+			for (int i = 128; i < 255; i++)
 				outputText[i] = new RpsEntity { };
 
 			// panel outputs are special
