@@ -228,9 +228,8 @@ namespace Enumerations
                             t => t.IsClass && !t.IsAbstract && t.IsSubclassOf(typeof (Enumeration)) &&
                                  t.BaseType == typeof (Enumeration)))
             {
-                // The as cast yields null for any public static field that is not an IEnumeration,
-                // and reading e.Id then throws.
-                var instances = (from value in Enumerate(type).Cast<object>()
+                // Public static fields that hold no IEnumeration are passed over.
+                var instances = (from value in Enumerate(type).OfType<IEnumeration>()
                     select value as IEnumeration
                     into e
                     select new EnumValues
