@@ -1,4 +1,4 @@
--- Sample rows for the RPS schema (006_Rps/rps-schema.sql): two panels, P1 "Shop" ready on every
+-- Sample rows for the RPS schema (Rps.PanelInfoDriver/rps-schema.sql): two panels, P1 "Shop" ready on every
 -- connection and P2 "Warehouse" without an address. Their configuration image is of format 7:
 -- passcodes RPS1/AUTO2/APP3, users 1 "Alice" (1234) and 3 "Bob" (56789), area 1, output 2, door 1.
 INSERT INTO PanelTypes VALUES (1, 8, 'B5512 US1B', 'B5512'), (2, 10, 'B8512 US1A', 'B8512');
