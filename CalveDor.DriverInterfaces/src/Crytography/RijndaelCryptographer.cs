@@ -36,19 +36,18 @@ namespace CalveDor.DriverInterfaces.Crytography
                 cipherData = ms.ToArray();
             }
 
-            var cipherText = System.Convert.ToBase64String(cipherData);
-            return cipherText;
+            return System.Convert.ToBase64String(cipherData);
         }
 
         public string Decrypt(string cipherText)
         {
-            byte[] cypherData = System.Convert.FromBase64String(cipherText);
+            byte[] cipherData = System.Convert.FromBase64String(cipherText);
             //because the array length is likely to be longer than the actual contents
             byte[] decryptedData = new byte[cipherText.Length];
             int length = 0;
             var iv = new byte[_cryptographer.BlockSize / 8];
-            System.Array.Copy(cypherData, iv, iv.Length);
-            using (var ms = new MemoryStream(cypherData, iv.Length, cypherData.Length - iv.Length))
+            System.Array.Copy(cipherData, iv, iv.Length);
+            using (var ms = new MemoryStream(cipherData, iv.Length, cipherData.Length - iv.Length))
             {
                 using (var cs = new CryptoStream(ms, _cryptographer.CreateDecryptor(_cryptographer.Key, iv), CryptoStreamMode.Read))
                 {
@@ -60,16 +59,12 @@ namespace CalveDor.DriverInterfaces.Crytography
             }
 
             //now we need to convert the data back to string
-            var decryptedString = System.Text.Encoding.Unicode.GetString(decryptedData, 0, length);
-
-            return decryptedString;
+            return Encoding.Unicode.GetString(decryptedData, 0, length);
         }
 
         public string Decrypt(byte[] cipherData)
         {
-            var cipherText = System.Convert.ToBase64String(cipherData);
-
-            return Decrypt(cipherText);
+            return Decrypt(System.Convert.ToBase64String(cipherData));
         }
     }
 }

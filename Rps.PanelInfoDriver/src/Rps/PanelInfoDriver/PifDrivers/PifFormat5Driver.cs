@@ -25,26 +25,21 @@ namespace Rps.PanelInfoDriver.PifDrivers
             // Passcode fields are fixed 24-byte ASCII slots; trailing NUL padding is trimmed, so
             // an unset slot yields an empty string.
             var value = dat.Skip(29695).Take(24).ToArray();
-            var result = new ASCIIEncoding().GetString(value).Trim('\0');
-            return result;
+            return new ASCIIEncoding().GetString(value).Trim('\0');
         }
 
         public string GetAutomationPasscode(byte[] dat)
         {
             // Automation passcode slot immediately follows the RPS slot (29695 + 24 = 29719).
             var value = dat.Skip(29719).Take(24).ToArray();
-            var result = new ASCIIEncoding().GetString(value).Trim('\0');
-
-            return result;
+            return new ASCIIEncoding().GetString(value).Trim('\0');
         }
 
         public string GetApplicationPasscode(byte[] dat)
         {
             // Application passcode slot follows the automation slot (29719 + 24 = 29743).
             var value = dat.Skip(29743).Take(24).ToArray();
-            var result = new ASCIIEncoding().GetString(value).Trim('\0');
-
-            return result;
+            return new ASCIIEncoding().GetString(value).Trim('\0');
         }
 
         #endregion
@@ -87,8 +82,7 @@ namespace Rps.PanelInfoDriver.PifDrivers
             var userstring = dat.Skip(start + userIndex * size).Take(size).ToArray();
             // Uses the machine's default code page, unlike the ASCII decoding of the other texts,
             // so results can vary between hosts.
-            var result = Encoding.Default.GetString(userstring).Trim('\0', ' ');
-            return result;
+            return Encoding.Default.GetString(userstring).Trim('\0', ' ');
         }
 
 
@@ -116,12 +110,12 @@ namespace Rps.PanelInfoDriver.PifDrivers
         public List<RpsEntity> GetDoorsText(byte[] dat)
         {
             var panelDoorTexts = new List<RpsEntity>();
-            const int doortexttstart = 853584;
+            const int doortextstart = 853584;
             const int doortextcount = 32;
             const int doortextsize = 64;
             for (var i = 0; i < 32; i++)
             {
-                var doortext = dat.Skip(doortexttstart + (i * doortextsize)).Take(doortextcount).ToArray();
+                var doortext = dat.Skip(doortextstart + (i * doortextsize)).Take(doortextcount).ToArray();
                 var textstring = new ASCIIEncoding().GetString(doortext);
                 panelDoorTexts.Add(new RpsEntity { EntityId = (i + 1), EntityName = textstring.Replace('\0', ' ').Trim() });
             }
@@ -159,11 +153,11 @@ namespace Rps.PanelInfoDriver.PifDrivers
             }
             const int pointTextStart = 37982;
             const int pointTextCount = 32;
-            const int pointCount = 88;
+            const int pointSize = 88;
 
             // Point records are 88 bytes with the name in the first 32; point 2 starts at 37982 +
             // 88 = 38070.
-            var pointtext = dat.Skip(pointTextStart + ((pointNumber - 1) * pointCount)).Take(pointTextCount).ToArray();
+            var pointtext = dat.Skip(pointTextStart + ((pointNumber - 1) * pointSize)).Take(pointTextCount).ToArray();
 
             var textstring = new ASCIIEncoding().GetString(pointtext);
             return textstring.Replace('\0', ' ').Trim();

@@ -111,14 +111,13 @@ namespace Rps.PanelInfoDriver.PifDrivers
 		{
 			// The output count reuses the point count (80), so changing NumPoints also changes how
 			// many outputs are read.
-			var pointLength = NumPoints; 
 			var allOutputsText = new List<RpsEntity>();
 			var outputsOffset = 71656;
 			var outputTextSize = 32;
 			var outputSize = 64;
 			// Outputs are 64 bytes apart from 71656 with a 32-byte name. Output 80 starts at 71656
 			// + 79*64 = 76712.
-			for (int i = 0; i < pointLength; i++) // for rps, reference devices by their zero based index (to a device type)
+			for (int i = 0; i < NumPoints; i++) // for rps, reference devices by their zero based index (to a device type)
 			{
 				var outputNameBuffer = dat.Skip(outputsOffset + (i * outputSize)).Take(outputTextSize).ToArray();
 				var outputName = new ASCIIEncoding().GetString(outputNameBuffer);

@@ -18,8 +18,7 @@ namespace Rps.PanelInfoDriver.PifDrivers
             const int start = 3015;
             const int length = 24;
             var value = dat.Skip(start).Take(length).ToArray();
-            var result = new ASCIIEncoding().GetString(value).Trim('\0');
-            return result;
+            return new ASCIIEncoding().GetString(value).Trim('\0');
         }
 
         public string GetAutomationPasscode(byte[] dat)
@@ -27,9 +26,7 @@ namespace Rps.PanelInfoDriver.PifDrivers
             const int start = 3039;
             const int length = 24;
             var value = dat.Skip(start).Take(length).ToArray();
-            var result = new ASCIIEncoding().GetString(value).Trim('\0');
-
-            return result;
+            return new ASCIIEncoding().GetString(value).Trim('\0');
         }
 
         public string GetApplicationPasscode(byte[] dat)
@@ -37,9 +34,7 @@ namespace Rps.PanelInfoDriver.PifDrivers
             const int start = 3063;
             const int length = 24;
             var value = dat.Skip(start).Take(length).ToArray();
-            var result = new ASCIIEncoding().GetString(value).Trim('\0');
-
-            return result;
+            return new ASCIIEncoding().GetString(value).Trim('\0');
         }
 
         #endregion
@@ -50,7 +45,7 @@ namespace Rps.PanelInfoDriver.PifDrivers
         {
             // 251 user records of 44 bytes each, read sequentially, so the list is ordered by
             // UserIndex.
-            const int obstart = 25872;
+            const int start = 25872;
             const int size = 44;
             var users = new List<RpsPanelUser>();
             for (var i = 0; i < 251; i++)
@@ -58,9 +53,9 @@ namespace Rps.PanelInfoDriver.PifDrivers
                 users.Add(new RpsPanelUser
                 {
                     UserIndex = i,
-                    Passcode = PifHelpers.NibblesToHexChars(dat.Skip(obstart + i * size).Take(3).ToArray()).TrimEnd('F'),
-                    Authorities = dat.Skip(obstart + i * size + 4).Take(16).ToList(),
-                    RemoteAccessEnabled = dat.Skip(obstart + (i * size) + 37).First() == 1
+                    Passcode = PifHelpers.NibblesToHexChars(dat.Skip(start + i * size).Take(3).ToArray()).TrimEnd('F'),
+                    Authorities = dat.Skip(start + i * size + 4).Take(16).ToList(),
+                    RemoteAccessEnabled = dat.Skip(start + (i * size) + 37).First() == 1
                 });
             }
             return users;
@@ -72,8 +67,7 @@ namespace Rps.PanelInfoDriver.PifDrivers
             const int size = 32;
             var userstring = dat.Skip(start + userIndex * size).Take(size).ToArray();
             // Decoded with the machine's default code page, unlike the ASCII entity texts.
-            var result = Encoding.Default.GetString(userstring).Trim('\0', ' ');
-            return result;
+            return Encoding.Default.GetString(userstring).Trim('\0', ' ');
         }
 
 
@@ -101,13 +95,13 @@ namespace Rps.PanelInfoDriver.PifDrivers
         public List<RpsEntity> GetDoorsText(byte[] dat)
         {
             var panelDoorTexts = new List<RpsEntity>();
-            const int doortexttstart = 126160;
+            const int doortextstart = 126160;
             const int doortextcount = 32;
             const int doortextsize = 64;
             // Four doors, each a 64-byte slot with a 32-byte name.
             for (var i = 0; i < 4; i++)
             {
-                var doortext = dat.Skip(doortexttstart + (i * doortextsize)).Take(doortextcount).ToArray();
+                var doortext = dat.Skip(doortextstart + (i * doortextsize)).Take(doortextcount).ToArray();
                 var textstring = new ASCIIEncoding().GetString(doortext);
                 panelDoorTexts.Add(new RpsEntity { EntityId = (i + 1), EntityName = textstring.Replace('\0', ' ').Trim() });
             }
