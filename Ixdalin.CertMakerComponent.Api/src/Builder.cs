@@ -24,7 +24,7 @@ namespace Ixdalin.CertMakerComponent.Api
 {
     public class Builder : IBuilder
     {
-        private readonly Ixdalin.CertMakerComponent.Api.Enumerations.PanelSystems _panelSystems;
+        private readonly PanelSystems _panelSystems;
         private readonly string _connectionString;
         private readonly string _hostingSystem;
         private IPanelInfoDriver _panelInfoDriver;
@@ -36,7 +36,7 @@ namespace Ixdalin.CertMakerComponent.Api
         private List<Product> _supportedProducts;
         private readonly Version _version;
 
-        public Builder(Ixdalin.CertMakerComponent.Api.Enumerations.PanelSystems panelSystems, string connectionString, string hostingSystem)
+        public Builder(PanelSystems panelSystems, string connectionString, string hostingSystem)
         {
             JsConfig.DateHandler = DateHandler.ISO8601;
 
@@ -368,15 +368,14 @@ namespace Ixdalin.CertMakerComponent.Api
 
         public ConnectionSupport DetermineNetworkSupport(object panelId, Mode2ConnectionUsers mode2ConnectionUser)
         {
-            var productSummary = new ConnectionSupport()
+            var networkSupport = new ConnectionSupport()
             {
                 IsSupportedByPanel = true
             };
 
             var summary = GetSummary(panelId);
-            var prodId = summary.ProductId;
             
-            var strategy = NetworkProtocolStrategyProvider.DetermineProtocol(prodId);
+            var strategy = NetworkProtocolStrategyProvider.DetermineProtocol(summary.ProductId);
 
             switch (strategy)
             {
@@ -385,30 +384,30 @@ namespace Ixdalin.CertMakerComponent.Api
                     
                     if (String.IsNullOrWhiteSpace(udpInfo.IpAddress))
                     {
-                        productSummary.MissingInformation.Add(ErrorCodes.NetworkIpMissing);
+                        networkSupport.MissingInformation.Add(ErrorCodes.NetworkIpMissing);
                     }
 
                     if ((udpInfo.Port < 1) || (udpInfo.Port > 65535))
                     {
-                        productSummary.MissingInformation.Add(ErrorCodes.NetworkPortMissing);
+                        networkSupport.MissingInformation.Add(ErrorCodes.NetworkPortMissing);
                     }
 
                     if (String.IsNullOrWhiteSpace(udpInfo.DataLockCode))
                     {
-                        productSummary.MissingInformation.Add(ErrorCodes.NetworkDataLockMissing);
+                        networkSupport.MissingInformation.Add(ErrorCodes.NetworkDataLockMissing);
                     }
 
                     if (String.IsNullOrWhiteSpace(udpInfo.ConnectionPasscode))
                     {
-                        productSummary.MissingInformation.Add(ErrorCodes.NetworkConnectionPasscodeMissing);
+                        networkSupport.MissingInformation.Add(ErrorCodes.NetworkConnectionPasscodeMissing);
                     }
                     else if (udpInfo.ConnectionPasscode.ToUpper() == "DISABLED")
                     {
-                        productSummary.MissingInformation.Add(ErrorCodes.RemoteConnectionDisabled);                        
+                        networkSupport.MissingInformation.Add(ErrorCodes.RemoteConnectionDisabled);                        
                     }
 
-                    productSummary.HasRequiredInfomation = !productSummary.MissingInformation.Any();
-                    return productSummary;
+                    networkSupport.HasRequiredInfomation = !networkSupport.MissingInformation.Any();
+                    return networkSupport;
 
                 case NetworkProtocolStrategies.DiffieHellman:
                     var diffieHellmanInfo =
@@ -416,25 +415,25 @@ namespace Ixdalin.CertMakerComponent.Api
 
                     if (String.IsNullOrWhiteSpace(diffieHellmanInfo.IpAddress))
                     {
-                        productSummary.MissingInformation.Add(ErrorCodes.NetworkIpMissing);
+                        networkSupport.MissingInformation.Add(ErrorCodes.NetworkIpMissing);
                     }
 
                     if ((diffieHellmanInfo.Port < 1) || (diffieHellmanInfo.Port > 65535))
                     {
-                        productSummary.MissingInformation.Add(ErrorCodes.NetworkPortMissing);
+                        networkSupport.MissingInformation.Add(ErrorCodes.NetworkPortMissing);
                     }
 
                     if (String.IsNullOrWhiteSpace(diffieHellmanInfo.ConnectionPasscode))
                     {
-                        productSummary.MissingInformation.Add(ErrorCodes.NetworkConnectionPasscodeMissing);
+                        networkSupport.MissingInformation.Add(ErrorCodes.NetworkConnectionPasscodeMissing);
                     }
                     else if (diffieHellmanInfo.ConnectionPasscode.ToUpper() == "DISABLED")
                     {
-                        productSummary.MissingInformation.Add(ErrorCodes.RemoteConnectionDisabled);
+                        networkSupport.MissingInformation.Add(ErrorCodes.RemoteConnectionDisabled);
                     }
 
-                    productSummary.HasRequiredInfomation = !productSummary.MissingInformation.Any();
-                    return productSummary;
+                    networkSupport.HasRequiredInfomation = !networkSupport.MissingInformation.Any();
+                    return networkSupport;
 
                 case NetworkProtocolStrategies.TcpTls:
                     var tcpTlsConnectionInfo =
@@ -442,28 +441,28 @@ namespace Ixdalin.CertMakerComponent.Api
 
                     if (String.IsNullOrWhiteSpace(tcpTlsConnectionInfo.IpAddress))
                     {
-                        productSummary.MissingInformation.Add(ErrorCodes.NetworkIpMissing);
+                        networkSupport.MissingInformation.Add(ErrorCodes.NetworkIpMissing);
                     }
 
                     if ((tcpTlsConnectionInfo.Port < 1) || (tcpTlsConnectionInfo.Port > 65535))
                     {
-                        productSummary.MissingInformation.Add(ErrorCodes.NetworkPortMissing);
+                        networkSupport.MissingInformation.Add(ErrorCodes.NetworkPortMissing);
                     }
                     if (String.IsNullOrWhiteSpace(tcpTlsConnectionInfo.ConnectionPasscode))
                     {
-                        productSummary.MissingInformation.Add(ErrorCodes.NetworkConnectionPasscodeMissing);
+                        networkSupport.MissingInformation.Add(ErrorCodes.NetworkConnectionPasscodeMissing);
                     }
                     else if (tcpTlsConnectionInfo.ConnectionPasscode.ToUpper() == "DISABLED")
                     {
-                        productSummary.MissingInformation.Add(ErrorCodes.RemoteConnectionDisabled);
+                        networkSupport.MissingInformation.Add(ErrorCodes.RemoteConnectionDisabled);
                     }
 
-                    productSummary.HasRequiredInfomation = !productSummary.MissingInformation.Any();
-                    return productSummary;
+                    networkSupport.HasRequiredInfomation = !networkSupport.MissingInformation.Any();
+                    return networkSupport;
 
                 default:
-                    productSummary.MissingInformation.Add(ErrorCodes.UnsupportedPanelType);
-                    return productSummary;
+                    networkSupport.MissingInformation.Add(ErrorCodes.UnsupportedPanelType);
+                    return networkSupport;
             }
         }
 
@@ -477,78 +476,78 @@ namespace Ixdalin.CertMakerComponent.Api
         {
             var summary = GetSummary(panelId);
 
-            var networkProduct = new ConnectionSupport();
+            var wylessSupport = new ConnectionSupport();
 
             if (!summary.SupportsWyless)
             {
-                return networkProduct;
+                return wylessSupport;
             }
 
-            networkProduct.IsSupportedByPanel = true;
+            wylessSupport.IsSupportedByPanel = true;
 
             var wylessConnectionInfo = DecryptConnectionInfo<WylessConnectionInfo>(PanelInfoDriver.GetWylessConnectionInfo(panelId, mode2ConnectionUser));
 
             if (String.IsNullOrWhiteSpace(wylessConnectionInfo.IpAddress))
             {
-                networkProduct.MissingInformation.Add(ErrorCodes.WylessIpMissing);
+                wylessSupport.MissingInformation.Add(ErrorCodes.WylessIpMissing);
             }
 
             if ((wylessConnectionInfo.Port < 1) || (wylessConnectionInfo.Port > 65535))
             {
-                networkProduct.MissingInformation.Add(ErrorCodes.WylessPortMissing);
+                wylessSupport.MissingInformation.Add(ErrorCodes.WylessPortMissing);
             }
 
             if (String.IsNullOrWhiteSpace(wylessConnectionInfo.ConnectionPasscode))
             {
-                networkProduct.MissingInformation.Add(ErrorCodes.WylessConnectionPasscodeMissing);
+                wylessSupport.MissingInformation.Add(ErrorCodes.WylessConnectionPasscodeMissing);
             }
             else if (wylessConnectionInfo.ConnectionPasscode.ToUpper() == "DISABLED")
             {
-                networkProduct.MissingInformation.Add(ErrorCodes.RemoteConnectionDisabled);
+                wylessSupport.MissingInformation.Add(ErrorCodes.RemoteConnectionDisabled);
             }
 
-            networkProduct.HasRequiredInfomation = !networkProduct.MissingInformation.Any();
+            wylessSupport.HasRequiredInfomation = !wylessSupport.MissingInformation.Any();
 
-            return networkProduct;
+            return wylessSupport;
         }
 
         public ConnectionSupport DetermineCloudSupport(object panelId, Mode2ConnectionUsers mode2ConnectionUser)
         {
             var summary = GetSummary(panelId);
 
-            var cloudProduct = new ConnectionSupport();
+            var cloudSupport = new ConnectionSupport();
 
             if (!summary.SupportsCloud)
             {
-                return cloudProduct;
+                return cloudSupport;
             }
 
-            cloudProduct.IsSupportedByPanel = true;
+            cloudSupport.IsSupportedByPanel = true;
 
             var cloudConnectionInfo = DecryptConnectionInfo<CloudConnectionInfo>(PanelInfoDriver.GetCloudConnectionInfo(panelId, mode2ConnectionUser));
             
             if (String.IsNullOrWhiteSpace(cloudConnectionInfo.PanelCloudId))
             {
-                cloudProduct.MissingInformation.Add(ErrorCodes.CloudPanelIdentifierMissing);
+                cloudSupport.MissingInformation.Add(ErrorCodes.CloudPanelIdentifierMissing);
             }
 
             if (String.IsNullOrWhiteSpace(cloudConnectionInfo.PanelCloudToken))
             {
-                cloudProduct.MissingInformation.Add(ErrorCodes.CloudTokenMissing);
+                cloudSupport.MissingInformation.Add(ErrorCodes.CloudTokenMissing);
             }
 
             if (String.IsNullOrWhiteSpace(cloudConnectionInfo.ConnectionPasscode))
             {
-                cloudProduct.MissingInformation.Add(ErrorCodes.CloudConnectionPasscodeMissing);
+                cloudSupport.MissingInformation.Add(ErrorCodes.CloudConnectionPasscodeMissing);
             }
             else if (cloudConnectionInfo.ConnectionPasscode.ToUpper() == "DISABLED")
             {
-                cloudProduct.MissingInformation.Add(ErrorCodes.RemoteConnectionDisabled);
+                cloudSupport.MissingInformation.Add(ErrorCodes.RemoteConnectionDisabled);
             }
 
-            cloudProduct.HasRequiredInfomation = !cloudProduct.MissingInformation.Any();
+            cloudSupport.HasRequiredInfomation = !cloudSupport.MissingInformation.Any();
 
-            return cloudProduct;
+            return cloudSupport;
         }
 
         public List<Product> GetSupportedProductIds()
