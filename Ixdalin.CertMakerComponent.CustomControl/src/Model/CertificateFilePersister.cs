@@ -21,11 +21,10 @@ namespace Ixdalin.CertMakerComponent.CustomControl.Model
         {
             try
             {
-                var keyFolder = _storageFolder;
                 var archivesFolder = Path.Combine(_storageFolder,"archives");
-                if (!Directory.Exists(keyFolder))
+                if (!Directory.Exists(_storageFolder))
                 {
-                    Directory.CreateDirectory(keyFolder);
+                    Directory.CreateDirectory(_storageFolder);
                 }
               
                 if (!Directory.Exists(archivesFolder))
@@ -35,7 +34,7 @@ namespace Ixdalin.CertMakerComponent.CustomControl.Model
                 
                 // GetFiles is not recursive, so the archives subfolder and its contents stay where
                 // they are.
-                var files = Directory.GetFiles(keyFolder);
+                var files = Directory.GetFiles(_storageFolder);
                
                 foreach (var file in files)
                 {
@@ -49,7 +48,7 @@ namespace Ixdalin.CertMakerComponent.CustomControl.Model
               
                 // If this write fails, the earlier certificates have already been moved to
                 // archives.
-                File.WriteAllBytes(Path.Combine(keyFolder, string.Format("{0}.{1}", name, "brmcrt")), certBytes);
+                File.WriteAllBytes(Path.Combine(_storageFolder, string.Format("{0}.{1}", name, "brmcrt")), certBytes);
             }
             catch (Exception e)
             {

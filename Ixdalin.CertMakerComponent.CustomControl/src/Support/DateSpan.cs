@@ -33,24 +33,24 @@ namespace Ixdalin.CertMakerComponent.CustomControl.Support
                 _endDate = date2;
             }
 
-            var mFud = 0;
+            var increment = 0;
             // When the end day is before the start day, the start month's length is borrowed and
             // one month is carried. Jan 31 to Mar 1 2021 gives 1+31-31=1 day, 3-(1+1)=1 month, 0
             // years.
             if (_startDate.Day > _endDate.Day)
             {
-                mFud = _daysInMonth[_startDate.Month - 1];
+                increment = _daysInMonth[_startDate.Month - 1];
             }
 
-            if (mFud == -1)
+            if (increment == -1)
             {
-                mFud = DateTime.IsLeapYear(_startDate.Year) ? 29 : 28;
+                increment = DateTime.IsLeapYear(_startDate.Year) ? 29 : 28;
             }
 
-            if (mFud != 0)
+            if (increment != 0)
             {
-                Days = _endDate.Day + mFud - _startDate.Day;
-                mFud = 1;
+                Days = _endDate.Day + increment - _startDate.Day;
+                increment = 1;
             }
             else
             {
@@ -66,18 +66,18 @@ namespace Ixdalin.CertMakerComponent.CustomControl.Support
 
             // Borrows a year when the months would go negative. Nov 10 2020 to Feb 5 2021 gives 25
             // days, 2+12-12=2 months, 0 years.
-            if (_startDate.Month + mFud > _endDate.Month)
+            if (_startDate.Month + increment > _endDate.Month)
             {
-                Months = _endDate.Month + 12 - (_startDate.Month + mFud);
-                mFud = 1;
+                Months = _endDate.Month + 12 - (_startDate.Month + increment);
+                increment = 1;
             }
             else
             {
-                Months = _endDate.Month - (_startDate.Month + mFud);
-                mFud = 0;
+                Months = _endDate.Month - (_startDate.Month + increment);
+                increment = 0;
             }
 
-            Years = _endDate.Year - (_startDate.Year + mFud);
+            Years = _endDate.Year - (_startDate.Year + increment);
         }
 
         /// <summary>

@@ -256,14 +256,13 @@ namespace Ixdalin.CertMakerComponent.CustomControl.ViewModel
             {
                 // Runs on success and on both handled failures, so the summary always gets the
                 // parameters used and the outcome.
-                var summary = new CertificateSummaryInfo()
+                _rapSummary.CertificateSummaryInfo = new CertificateSummaryInfo()
                 {
                     CertificateParameters = param,
                     PanelAccountName = _panelName,
                     IsBuildError = failure,
                     BuildErrorsMessage = buildCertificateErrorMessage
                 };
-                _rapSummary.CertificateSummaryInfo = summary;
 
             }
         }

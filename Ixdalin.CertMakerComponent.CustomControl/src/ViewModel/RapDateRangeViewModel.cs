@@ -52,8 +52,7 @@ namespace Ixdalin.CertMakerComponent.CustomControl.ViewModel {
         private IValidator Validator {
             get {
                 if (_validator == null) {
-                    var f = new ValidatorFactory();
-                    _validator = f.GetValidator(GetType().UnderlyingSystemType);
+                    _validator = new ValidatorFactory().GetValidator(GetType().UnderlyingSystemType);
                 }
                 return _validator;
             }
@@ -91,11 +90,9 @@ namespace Ixdalin.CertMakerComponent.CustomControl.ViewModel {
                 }
 
                 // Force the time of day to 23:59:59
-                var myTime = new TimeSpan(23, 59, 59);
-
                 // 2030-06-15 08:30 becomes 2030-06-15 23:59:59, so the final day is covered in
                 // full.
-                _expirationDate = value.Date + myTime;
+                _expirationDate = value.Date + new TimeSpan(23, 59, 59);
                 NotifyOfPropertyChanged("ExpirationDate");
                 RefreshPage();
             }

@@ -9,7 +9,7 @@ namespace Ixdalin.CertMakerComponent.CustomControl.ViewModel {
     public class RapPanelEnabledUsersViewModel : RapWizardPageViewModelBase {
         #region Class members
 
-        private ObservableCollection<User> _panelEnabledUsers;
+        private ObservableCollection<User> _eligibleUsers;
         private readonly SelectionList<User> _eligibleUsersSelectedList;
         public const string EligibleUsersPropertyName = "EligibleUsers";
 
@@ -42,15 +42,15 @@ namespace Ixdalin.CertMakerComponent.CustomControl.ViewModel {
         public ObservableCollection<User> EligibleUsers {
             // EligibleUsers is separate from PanelEnabledUserList and stays null until something
             // assigns it.
-            get { return _panelEnabledUsers; }
+            get { return _eligibleUsers; }
 
             set {
                 // Reference comparison, so assigning the same collection again raises nothing.
-                if (_panelEnabledUsers == value) {
+                if (_eligibleUsers == value) {
                     return;
                 }
 
-                _panelEnabledUsers = value;
+                _eligibleUsers = value;
                 NotifyOfPropertyChanged(EligibleUsersPropertyName);
             }
         }

@@ -56,8 +56,7 @@ namespace Ixdalin.CertMakerComponent.CustomControl.ViewModel {
         private IValidator Validator {
             get {
                 if (_validator == null) {
-                    var f = new ValidatorFactory();
-                    _validator = f.GetValidator(GetType().UnderlyingSystemType);
+                    _validator = new ValidatorFactory().GetValidator(GetType().UnderlyingSystemType);
                 }
                 return _validator;
             }
