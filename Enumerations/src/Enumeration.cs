@@ -229,9 +229,7 @@ namespace Enumerations
                                  t.BaseType == typeof (Enumeration)))
             {
                 // Public static fields that hold no IEnumeration are passed over.
-                var instances = (from value in Enumerate(type).OfType<IEnumeration>()
-                    select value as IEnumeration
-                    into e
+                var instances = (from e in Enumerate(type).OfType<IEnumeration>()
                     select new EnumValues
                     {
                         Type = type,
