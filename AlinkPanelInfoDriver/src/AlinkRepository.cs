@@ -69,9 +69,7 @@ namespace AlinkPanelInfoDriver
 
         public List<ALinkPanelSummary> GetPanelSummaries(List<int> supportedProductIds)
         {
-            var alinkPanels = GetSqlForPanelSummaries();
-
-            return _db.ExecuteList<ALinkPanelSummary>(alinkPanels);
+            return _db.ExecuteList<ALinkPanelSummary>(GetSqlForPanelSummaries());
         }
 
         public ALinkPanelSummary GetPanelSummary(List<int> supportedProductIds, int panelId)

@@ -124,7 +124,7 @@ namespace Ixdalin.CertMakerComponent.CustomControl.ViewModel
         private void ShowWizardPageHelp()
         {
             IRapContextHelp contextHelp = SimpleIoc.Default.GetInstance<IRapContextHelp>();
-            var type = ((ContentControl) ProfileWizard.CurrentPage.Wizard.CurrentPage).Content.GetType();
+            var type = ProfileWizard.CurrentPage.Wizard.CurrentPage.Content.GetType();
             if (type == typeof (RapConnectionsViewModel))
             {
                 Log.Info("Rap Context Sensitive Help - connection types wizard page");
