@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Reflection;
-using System.Windows.Controls;
 using AvalonWizard;
 using AvalonWizard.Mvvm;
 using Ixdalin.CertMakerComponent.Api;
